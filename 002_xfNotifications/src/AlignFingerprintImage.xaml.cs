@@ -1,0 +1,118 @@
+using System;
+using System.Globalization;
+using xfNotifications.Helpers;
+using FFImageLoading.Svg.Forms;
+using Rg.Plugins.Popup.Extensions;
+using Rg.Plugins.Popup.Pages;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using xfNotifications.Interfaces;
+
+namespace xfNotifications
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class AlignFingerprintImage : ContentPage
+    {
+
+        public AlignFingerprintImage()
+        {
+            InitializeComponent();
+
+            DependencyService.Get<IGetServices>().SetActivityFullScreen();
+            // A single touch point keeps a two-finger gesture from moving the image.
+            PanGestureRecognizer = new PanGestureRecognizer()
+            {
+                TouchPoints = 1
+            };
+            PanGestureRecognizer.PanUpdated += PanGestureRecognizer_PanUpdated;
+            imgFingerprint.GestureRecognizers.Add(PanGestureRecognizer);
+            // Defaults of 0 leave the image at its layout position, the centre of the page, on
+            // first launch.
+            var x = Preferences.Get("FingerprintX", 0d);
+            var y = Preferences.Get("FingerprintY", 0d);
+            imgFingerprint.TranslationX = x;
+            imgFingerprint.TranslationY = y;
+
+         
+        }
+
+        private void DragGestureRecognizer_DropCompleted(object sender, DropCompletedEventArgs e)
+        {
+
+        }
+
+        private void DragGestureRecognizer_DragStarting(object sender, DragStartingEventArgs e)
+        {
+
+        }
+
+        public PanGestureRecognizer PanGestureRecognizer { get; set; }
+
+
+
+
+        void PanGestureRecognizer_PanUpdated(object sender, PanUpdatedEventArgs e)
+        {
+            var screenPoint = this.GetScreenCoordinates();
+
+            switch (e.StatusType)
+            {
+                case GestureStatus.Started:
+                    break;
+                case GestureStatus.Running:
+                    {
+                        // On Android the delta is added to the current translation, so TotalX is
+                        // treated as the step since the last update; elsewhere it is added to
+                        // zero, so TotalX is treated as the offset from where the pan began. Using
+                        // one rule on both platforms would make the image jump or drift.
+                        imgFingerprint.TranslationX = (Device.RuntimePlatform == "Android" ? imgFingerprint.TranslationX : 0.0) + e.TotalX ;
+                        imgFingerprint.TranslationY = (Device.RuntimePlatform == "Android" ? imgFingerprint.TranslationY : 0.0) + e.TotalY ;
+
+                        break;
+                    }
+
+                case GestureStatus.Canceled:
+                case GestureStatus.Completed:
+                    {
+                       
+                        // Saved on both Completed and Canceled so an interrupted drag still keeps
+                        // the last position. These keys must match the ones read in the
+                        // constructor.
+                        Preferences.Set("FingerprintX", imgFingerprint.TranslationX);
+                        Preferences.Set("FingerprintY", imgFingerprint.TranslationY);
+                        var xx = Math.Round(TranslationX, 1).ToString(System.Globalization.CultureInfo.InvariantCulture);
+                        var yy = Math.Round(TranslationY, 1).ToString(System.Globalization.CultureInfo.InvariantCulture);
+                        var xxx = Math.Round(screenPoint.ScreenX + (Width / 2.0), 1).ToString(System.Globalization.CultureInfo.InvariantCulture);
+                        var yyy = Math.Round(screenPoint.ScreenY + (Height / 2.0), 1).ToString(System.Globalization.CultureInfo.InvariantCulture);
+                        break;
+                    }
+            
+                default:
+                    // Any status not handled above throws, so a new GestureStatus value would
+                    // crash the handler.
+                    throw new ArgumentOutOfRangeException();
+
+            }
+        }
+        async void Button_Clicked(object sender, EventArgs e)
+        {
+            // Undoes the full-screen mode set in the constructor before leaving the page.
+            DependencyService.Get<IGetServices>().ResetActivityLayout();
+            App.IsDirty = true;
+            await Application.Current.MainPage.Navigation.PopToRootAsync();
+        }
+    }
+
+    public class DragAndDropSample3MovingView : SvgCachedImage, IDragAndDropMovingView
+    {
+        public double ScreenX { get; set; }
+        public double ScreenY { get; set; }
+
+        protected override void OnParentSet()
+        {
+            base.OnParentSet();
+            this.InitializeDragAndDrop();
+        }
+    }
+}
