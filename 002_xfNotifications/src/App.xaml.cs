@@ -1,4 +1,3 @@
-using xfNotifications.Data;
 using Xamarin.Forms;
 using Xamarin.Essentials;
 using xfNotifications.Interfaces;

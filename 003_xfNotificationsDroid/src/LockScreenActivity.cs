@@ -46,6 +46,7 @@ namespace xfNotifications.Droid {
             Xamarin.Forms.Forms.Init(this, savedInstanceState);
             AndroidX.Fragment.App.Fragment fragment = Statics.nls.CreateSupportFragment(this);
             AndroidX.Fragment.App.FragmentManager fm = this.GetFragmentManager();
+            fm.BeginTransaction().Add(Resource.Id.lock_screen_container, fragment).Commit();
         }
         protected override void OnPostCreate(Bundle savedInstanceState) {
             base.OnPostCreate(savedInstanceState);

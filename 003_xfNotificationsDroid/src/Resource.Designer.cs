@@ -14,6 +14,42 @@ namespace xfNotifications.Droid {
 		static Resource() {
 			global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 		}
+		
+		public partial class Id {
+			
+			// aapt resource value: 0x7F080000
+			public const int lock_screen_container = 2131230720;
+			
+			static Id() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Id() {
+			}
+		}
+		
+		public partial class Layout {
+			
+			// aapt resource value: 0x7F0B0000
+			public const int layout_act_lock_screen = 2131427328;
+			
+			static Layout() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Layout() {
+			}
+		}
+		
+		public partial class Style {
+			
+			static Style() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Style() {
+			}
+		}
 	}
 }
 #pragma warning restore 1591

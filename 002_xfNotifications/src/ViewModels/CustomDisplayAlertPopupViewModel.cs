@@ -1,5 +1,4 @@
 using System;
-using DataAccess;
 using Rg.Plugins.Popup.Extensions;
 using Xamarin.Forms;
 
@@ -31,12 +30,10 @@ namespace xfNotifications.ViewModels
 		}
 
 		public Command OkCommand { get; set; }
-		/// <summary>
-		/// The title and message arguments are never assigned, so Title and Message stay null
-		/// unless set afterwards.
-		/// </summary>
 		public CustomDisplayAlertPopupViewModel(string title, string message)
         {
+			Title = title;
+			Message = message;
 			OkCommand = new Command(Ok);
 		}
 

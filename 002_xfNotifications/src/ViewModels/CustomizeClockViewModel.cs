@@ -1,4 +1,3 @@
-using DataAccess;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 

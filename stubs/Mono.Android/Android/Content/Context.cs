@@ -1,0 +1,86 @@
+// Stand-in for Android's Context, Intent and Resources (Mono.Android; no Android here).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml.Linq;
+
+namespace Android.Content
+{
+	public class Context : Java.Lang.Object
+	{
+		public const string PowerService = "power";
+		public const string SensorService = "sensor";
+
+		static string _packageName;
+
+		// The package name is read from the installed app's manifest, as Android does.
+		public string PackageName => _packageName ?? (_packageName = (string)XDocument.Load(Path.Combine(AppContext.BaseDirectory, "AndroidManifest.xml")).Root.Attribute("package"));
+		public ContentResolver ContentResolver { get; } = new ContentResolver();
+		public Res.Resources Resources { get; } = new Res.Resources();
+
+		public virtual void StartActivity(Intent intent) => Provider.Settings.Open(intent, null);
+
+		public Java.Lang.Object GetSystemService(string name) =>
+			name == PowerService ? new OS.PowerManager() : name == SensorService ? (Java.Lang.Object)Hardware.SensorManager.Default : null;
+	}
+
+	public class ContentResolver : Java.Lang.Object { }
+
+	[Flags]
+	public enum ActivityFlags { NewTask = 0x10000000 }
+
+	public class Intent : Java.Lang.Object
+	{
+		readonly Dictionary<string, string> _extras = new Dictionary<string, string>();
+
+		public Intent() { }
+		public Intent(string action) { Action = action; }
+		public Intent(string action, Net.Uri uri) { Action = action; Data = uri; }
+
+		public string Action { get; set; }
+		public Net.Uri Data { get; set; }
+		public ActivityFlags Flags { get; private set; }
+
+		public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
+		public Intent PutExtra(string name, string value) { _extras[name] = value; return this; }
+		public string GetStringExtra(string name) => _extras.TryGetValue(name, out var v) ? v : null;
+	}
+}
+
+namespace Android.Content.PM
+{
+	[Flags]
+	public enum ConfigChanges { Orientation = 0x80, ScreenSize = 0x400 }
+}
+
+namespace Android.Content.Res
+{
+	public class Resources : Java.Lang.Object
+	{
+		// The system dimensions of a phone with a 2.625 density (24 dp status bar, 48 dp navigation bar).
+		static readonly string[] Dimens = { "status_bar_height", "navigation_bar_height" };
+		static readonly int[] Pixels = { 63, 126 };
+
+		public int GetIdentifier(string name, string defType, string defPackage) =>
+			defType == "dimen" && defPackage == "android" ? Array.IndexOf(Dimens, name) + 1 : 0;
+
+		public int GetDimensionPixelSize(int id)
+		{
+			if (id < 1 || id > Pixels.Length)
+				throw new NotFoundException("Resource ID #0x" + id.ToString("x"));
+			return Pixels[id - 1];
+		}
+
+		public class NotFoundException : Exception { public NotFoundException(string message) : base(message) { } }
+	}
+}
+
+namespace Android.Net
+{
+	public class Uri : Java.Lang.Object
+	{
+		public string Text { get; private set; }
+		public static Uri Parse(string uriString) => new Uri { Text = uriString };
+		public override string ToString() => Text;
+	}
+}

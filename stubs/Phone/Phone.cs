@@ -1,0 +1,239 @@
+// Stand-in for the phone (no device here): starts an activity as Android does, lays its screen out, shows it as
+// numbered text lines (popups on top, a status line for the window) and takes the user's touches.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using Android.App;
+using Android.Content;
+using Android.Hardware;
+using Android.Views;
+using View = Xamarin.Forms.View;
+using FFImageLoading.Svg.Forms;
+using Lottie.Forms;
+using Rg.Plugins.Popup.Services;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using Settings = Android.Provider.Settings;
+
+public class Phone
+{
+	readonly TextWriter _out;
+	readonly List<Element> _elements = new List<Element>();
+	string _status;
+
+	public Phone(TextWriter output) { _out = output; }
+
+	public Activity Activity { get; private set; }
+
+	/// <summary>The screen as last shown.</summary>
+	public string Screen { get; private set; }
+
+	public static void Main(string[] args)
+	{
+		var phone = new Phone(Console.Out);
+		var name = args.FirstOrDefault(a => !a.Contains('='));
+		try
+		{
+			phone.Start(name, args.Where(a => a.Contains('=')).ToArray());
+			string line;
+			while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+				phone.Do(line);
+		}
+		catch (Exception e)
+		{
+			Console.WriteLine("* the app has stopped: " + e);
+			Environment.Exit(1);
+		}
+	}
+
+	/// <summary>The phone's main thread: what the app posts to it runs at once, and what the app throws stops the app.</summary>
+	class MainThread : SynchronizationContext
+	{
+		public override void Post(SendOrPostCallback d, object state) => d(state);
+	}
+
+	/// <summary>Starts the activity NAME (else the launcher's) with key=value extras, as "am start" does.</summary>
+	public string Start(string activityName, params string[] extras)
+	{
+		SynchronizationContext.SetSynchronizationContext(new MainThread());
+		SensorManager.Default = new SensorManager();
+		PopupNavigation.Instance = new PopupNavigation();
+		var activities = Assembly.Load("xfNotifications.Android").GetTypes().Where(t => t.GetCustomAttribute<ActivityAttribute>() != null);
+		var type = activities.Single(t => activityName == null ? t.GetCustomAttribute<ActivityAttribute>().MainLauncher : t.Name == activityName);
+		var intent = new Intent();
+		foreach (var extra in extras.Select(e => e.Split(new[] { '=' }, 2)))
+			intent.PutExtra(extra[0], extra[1]);
+		_out.WriteLine("* start " + type.Name + string.Concat(extras.Select(e => " " + e)));
+		Activity = (Activity)Activator.CreateInstance(type);
+		Activity.Intent = intent;
+		Activity.PerformCreate(null);
+		return Show();
+	}
+
+	/// <summary>One touch or key: tap N, toggle N, set N VALUE, check N, drag N DX DY, back, lift, allow, deny.</summary>
+	public string Do(string command)
+	{
+		var words = command.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		var element = words.Length > 1 && int.TryParse(words[1], out var n) && n >= 1 && n <= _elements.Count ? _elements[n - 1] : null;
+		if (element == null && new[] { "tap", "toggle", "check", "set", "drag" }.Contains(words.FirstOrDefault()))
+			_out.WriteLine("* no element " + words.ElementAtOrDefault(1) + " on the screen");
+		else if (element is VisualElement v && !IsEnabled(v))
+			_out.WriteLine("* [" + words[1] + "] is disabled");
+		else
+			switch (words.FirstOrDefault())
+			{
+				case "tap": Tap(element); break;
+				case "toggle": ((Switch)element).IsToggled = !((Switch)element).IsToggled; break;
+				case "check": ((CheckBox)element).IsChecked = !((CheckBox)element).IsChecked; break;
+				case "set": Set(element, double.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture)); break;
+				case "drag": Drag((View)element, double.Parse(words[2]), double.Parse(words[3])); break;
+				case "back": if (Settings.ScreenShown != null) Settings.Close(); else Activity.OnBackPressed(); break;
+				case "lift": _out.WriteLine("* significant motion: " + SensorManager.Default.Trigger(SensorType.SignificantMotion) + " listener(s)"); break;
+				case "allow": case "deny": if (Settings.ScreenShown != null) Settings.Answer(words[0] == "allow"); break;
+				default: _out.WriteLine("* unknown input: " + command); break;
+			}
+		return Show();
+	}
+
+	/// <summary>The number of the first line of the screen that holds TEXT.</summary>
+	public int Find(string text) =>
+		Screen.Split('\n').Where(l => l.Contains(text) && l.StartsWith("[")).Select(l => int.Parse(l.Substring(1, l.IndexOf(']') - 1))).First();
+
+	void Tap(Element element)
+	{
+		if (element is Button button)
+			button.SendClicked();
+		else if (element is AnimationView animation && animation.Command != null)
+			animation.Click();
+		else
+			foreach (var tap in ((View)element).GestureRecognizers.OfType<TapGestureRecognizer>())
+				tap.SendTapped((View)element);
+	}
+
+	void Set(Element element, double value)
+	{
+		if (element is Stepper stepper)
+		{
+			stepper.Value = value;
+			return;
+		}
+		var slider = (ISliderController)element;
+		slider.SendDragStarted();
+		Note();
+		((Slider)element).Value = value;
+		slider.SendDragCompleted();
+	}
+
+	void Drag(View view, double dx, double dy)
+	{
+		foreach (IPanGestureController pan in view.GestureRecognizers.OfType<PanGestureRecognizer>())
+		{
+			pan.SendPanStarted(view, 1);
+			pan.SendPan(view, dx, dy, 1);
+			pan.SendPanCompleted(view, 1);
+		}
+	}
+
+	static bool IsEnabled(VisualElement element) =>
+		element == null || element.IsEnabled && !element.InputTransparent && IsEnabled(element.Parent as VisualElement);
+
+	/// <summary>Prints what the phone did since the last look: the window's state, a system screen, a finished activity.</summary>
+	void Note()
+	{
+		var window = Activity.Window;
+		var brightness = window.Attributes.ScreenBrightness;
+		var status = "Window: brightness " + (brightness < 0 ? "system" : brightness.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture))
+			+ " | full screen " + ((window.Flags & WindowManagerFlags.Fullscreen) != 0 ? "on" : "off")
+			+ " | navigation bar " + (((SystemUiFlags)window.DecorView.SystemUiVisibility & SystemUiFlags.HideNavigation) != 0 ? "hidden" : "shown");
+		if (Settings.ScreenShown != null)
+			status += "\nSystem screen: " + Settings.ScreenShown.Action + " " + Settings.ScreenShown.Data + " (allow / deny / back)";
+		if (Activity.IsFinishing)
+			status += "\n" + Activity.GetType().Name + " finished: the home screen shows";
+		if (status != _status)
+			_out.WriteLine("* " + status.Replace("\n", "\n* "));
+		_status = status;
+	}
+
+	string Show()
+	{
+		(Activity as FormsAppCompatActivity)?.ShowCurrentPage();
+		Note();
+		_elements.Clear();
+		var screen = new StringBuilder(_status + "\n");
+		var page = (Activity as FormsAppCompatActivity)?.CurrentPage ?? Pages(Activity.ContentView).FirstOrDefault();
+		if (Activity.IsFinishing || Settings.ScreenShown != null)
+			page = null;
+		if (page == null)
+			screen.AppendLine("(" + (Activity.IsFinishing || Settings.ScreenShown != null ? "not shown" : "empty screen") + ")");
+		// Only the top layer takes touches: the layers under a popup are shown without numbers.
+		var layers = page == null ? new Page[0] : new[] { page }.Concat(PopupNavigation.Instance.PopupStack).ToArray();
+		foreach (var shown in layers)
+		{
+			var content = shown is NavigationPage navigation ? navigation.CurrentPage : shown;
+			screen.AppendLine("== " + content.GetType().Name + " ==");
+			Render(shown);
+			shown.Layout(new Rectangle(Point.Zero, Device.Info.ScaledScreenSize));
+			content.Layout(new Rectangle(Point.Zero, Device.Info.ScaledScreenSize));
+			content.ForceLayout();
+			Write(content, screen, shown == layers.Last());
+		}
+		Screen = screen.ToString();
+		_out.Write(Screen);
+		return Screen;
+	}
+
+	/// <summary>Each element gets its place on the screen, as a renderer gives it a native view.</summary>
+	static void Render(Element element)
+	{
+		if (element is VisualElement visual)
+			visual.IsPlatformEnabled = true;
+		foreach (var child in ((IElementController)element).LogicalChildren)
+			Render(child);
+	}
+
+	static IEnumerable<Page> Pages(Android.Views.View view) =>
+		view is PageView p ? new[] { p.Page } : view is ViewGroup g ? g.Children.SelectMany(Pages) : Enumerable.Empty<Page>();
+
+	void Write(Element element, StringBuilder screen, bool numbered)
+	{
+		if (element is VisualElement visual && !visual.IsVisible)
+			return;
+		var line = Describe(element);
+		if (line != null && numbered)
+			_elements.Add(element);
+		if (line != null)
+			screen.AppendLine((numbered ? "[" + _elements.Count + "] " : "    ") + line + (IsEnabled((VisualElement)element) ? "" : " (disabled)"));
+		foreach (var child in ((IElementController)element).LogicalChildren)
+			Write(child, screen, numbered);
+	}
+
+	static string Describe(Element e)
+	{
+		switch (e)
+		{
+			case Label l: return "Label \"" + (l.FormattedText?.ToString() ?? l.Text)?.Replace("\n", " ") + "\"" + (l.TextColor.IsDefault ? "" : " " + l.TextColor.ToHex());
+			case Button b: return "Button \"" + b.Text + "\"";
+			case Switch s: return "Switch " + (s.IsToggled ? "on" : "off");
+			case CheckBox c: return "CheckBox " + (c.IsChecked ? "checked" : "unchecked");
+			case Slider s: return "Slider " + s.Value.ToString("0.##") + " (" + s.Minimum + " to " + s.Maximum + ")";
+			case Stepper s: return "Stepper " + s.Value + " (" + s.Minimum + " to " + s.Maximum + ")";
+			case BoxView b when b.HeightRequest > 2: return "BoxView " + (b.Color.IsDefault ? b.BackgroundColor : b.Color).ToHex();
+			case AnimationView a: return "Animation " + Path.GetFileName(a.Animation) + (a.AnimationJson != null ? " (loaded)" : "") + Where(a);
+			case SvgCachedImage i: return "Image " + (i.Source as UriImageSource)?.Uri.OriginalString + (i.Svg != null ? " (loaded)" : "") + Where(i);
+			case View v when v.GestureRecognizers.Count > 0: return v.GetType().Name + (v is Frame f && !f.BorderColor.IsDefault ? " border " + f.BorderColor.ToHex() : "") + " (tap)";
+			default: return null;
+		}
+	}
+
+	static string Where(View v)
+	{
+		var (x, y) = (v.X + v.TranslationX, v.Y + v.TranslationY);
+		for (var parent = v.Parent as VisualElement; parent != null; parent = parent.Parent as VisualElement)
+			(x, y) = (x + parent.X + parent.TranslationX, y + parent.Y + parent.TranslationY);
+		return " at " + x + "," + y + " size " + v.Width + "x" + v.Height;
+	}
+}
