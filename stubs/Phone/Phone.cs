@@ -234,6 +234,6 @@ public class Phone
 		var (x, y) = (v.X + v.TranslationX, v.Y + v.TranslationY);
 		for (var parent = v.Parent as VisualElement; parent != null; parent = parent.Parent as VisualElement)
 			(x, y) = (x + parent.X + parent.TranslationX, y + parent.Y + parent.TranslationY);
-		return " at " + x + "," + y + " size " + v.Width + "x" + v.Height;
+		return " at " + Math.Round(x) + "," + Math.Round(y) + " size " + Math.Round(v.Width) + "x" + Math.Round(v.Height);
 	}
 }
