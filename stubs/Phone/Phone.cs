@@ -2,6 +2,7 @@
 // numbered text lines (popups on top, a status line for the window) and takes the user's touches.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -17,6 +18,7 @@ using Lottie.Forms;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
+using xfNotifications.Helpers;
 using Settings = Android.Provider.Settings;
 
 public class Phone
@@ -89,8 +91,8 @@ public class Phone
 				case "tap": Tap(element); break;
 				case "toggle": ((Switch)element).IsToggled = !((Switch)element).IsToggled; break;
 				case "check": ((CheckBox)element).IsChecked = !((CheckBox)element).IsChecked; break;
-				case "set": Set(element, double.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture)); break;
-				case "drag": Drag((View)element, double.Parse(words[2]), double.Parse(words[3])); break;
+				case "set": Set(element, double.Parse(words[2], CultureInfo.InvariantCulture)); break;
+				case "drag": Drag((View)element, double.Parse(words[2], CultureInfo.InvariantCulture), double.Parse(words[3], CultureInfo.InvariantCulture)); break;
 				case "back": if (Settings.ScreenShown != null) Settings.Close(); else Activity.OnBackPressed(); break;
 				case "lift": _out.WriteLine("* significant motion: " + SensorManager.Default.Trigger(SensorType.SignificantMotion) + " listener(s)"); break;
 				case "allow": case "deny": if (Settings.ScreenShown != null) Settings.Answer(words[0] == "allow"); break;
@@ -146,7 +148,7 @@ public class Phone
 	{
 		var window = Activity.Window;
 		var brightness = window.Attributes.ScreenBrightness;
-		var status = "Window: brightness " + (brightness < 0 ? "system" : brightness.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture))
+		var status = "Window: brightness " + (brightness < 0 ? "system" : brightness.ToString("0.00", CultureInfo.InvariantCulture))
 			+ " | full screen " + ((window.Flags & WindowManagerFlags.Fullscreen) != 0 ? "on" : "off")
 			+ " | navigation bar " + (((SystemUiFlags)window.DecorView.SystemUiVisibility & SystemUiFlags.HideNavigation) != 0 ? "hidden" : "shown");
 		if (Settings.ScreenShown != null)
@@ -177,8 +179,6 @@ public class Phone
 			screen.AppendLine("== " + content.GetType().Name + " ==");
 			Render(shown);
 			shown.Layout(new Rectangle(Point.Zero, Device.Info.ScaledScreenSize));
-			content.Layout(new Rectangle(Point.Zero, Device.Info.ScaledScreenSize));
-			content.ForceLayout();
 			Write(content, screen, shown == layers.Last());
 		}
 		Screen = screen.ToString();
@@ -231,9 +231,7 @@ public class Phone
 
 	static string Where(View v)
 	{
-		var (x, y) = (v.X + v.TranslationX, v.Y + v.TranslationY);
-		for (var parent = v.Parent as VisualElement; parent != null; parent = parent.Parent as VisualElement)
-			(x, y) = (x + parent.X + parent.TranslationX, y + parent.Y + parent.TranslationY);
+		var (x, y) = v.GetScreenCoordinates();
 		return " at " + Math.Round(x) + "," + Math.Round(y) + " size " + Math.Round(v.Width) + "x" + Math.Round(v.Height);
 	}
 }

@@ -9,9 +9,7 @@ namespace Sharpnado.CollectionView
 {
 	public static class Initializer
 	{
-		public static bool IsInitialized { get; private set; }
-
-		public static void Initialize(bool enableInternalLogger, bool enableInternalDebugLogger) => IsInitialized = true;
+		public static void Initialize(bool enableInternalLogger, bool enableInternalDebugLogger) { }
 	}
 
 	public class HorizontalListView : Grid

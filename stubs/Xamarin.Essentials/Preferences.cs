@@ -42,8 +42,6 @@ namespace Xamarin.Essentials
 
 	public static class Platform
 	{
-		public static Android.App.Activity CurrentActivity { get; private set; }
-
-		public static void Init(Android.App.Activity activity, Android.OS.Bundle bundle) => CurrentActivity = activity;
+		public static void Init(Android.App.Activity activity, Android.OS.Bundle bundle) { }
 	}
 }

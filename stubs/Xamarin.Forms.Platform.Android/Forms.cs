@@ -20,14 +20,11 @@ namespace Xamarin.Forms
 {
 	public static class Forms
 	{
-		public static bool IsInitialized { get; private set; }
-
 		public static void Init(Context activity, Bundle bundle)
 		{
 			Device.PlatformServices = new AndroidPlatformServices();
 			Device.Info = new AndroidDeviceInfo();
 			DependencyService.Register<ISystemResourcesProvider, SystemResourcesProvider>();
-			IsInitialized = true;
 		}
 
 		class SystemResourcesProvider : ISystemResourcesProvider
@@ -160,7 +157,6 @@ namespace Xamarin.Forms.Platform.Android
 			}
 			else if (_application?.MainPage?.SendBackButtonPressed() != true)
 				base.OnBackPressed();
-			ShowCurrentPage();
 		}
 	}
 
@@ -174,7 +170,7 @@ namespace Xamarin.Forms.Platform.Android
 		public override global::Android.Views.View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
 		{
 			Page.SendAppearing();
-			return new PageView { Page = Page, Class = nameof(PageView) };
+			return new PageView { Page = Page };
 		}
 	}
 

@@ -11,7 +11,6 @@ namespace Android.App
 	{
 		public string Label { get; set; }
 		public bool MainLauncher { get; set; }
-		public string Theme { get; set; }
 		public Content.PM.ConfigChanges ConfigurationChanges { get; set; }
 		public SoftInput WindowSoftInputMode { get; set; }
 	}
@@ -38,7 +37,7 @@ namespace Android.App
 		public void Finish() { if (IsResumed) PerformPause(); IsFinishing = true; }
 		public void FinishAndRemoveTask() => Finish();
 
-		public override void StartActivity(Intent intent)
+		public void StartActivity(Intent intent)
 		{
 			PerformPause();
 			Provider.Settings.Open(intent, this);

@@ -18,16 +18,11 @@ namespace Android.Content
 		public ContentResolver ContentResolver { get; } = new ContentResolver();
 		public Res.Resources Resources { get; } = new Res.Resources();
 
-		public virtual void StartActivity(Intent intent) => Provider.Settings.Open(intent, null);
-
 		public Java.Lang.Object GetSystemService(string name) =>
 			name == PowerService ? new OS.PowerManager() : name == SensorService ? (Java.Lang.Object)Hardware.SensorManager.Default : null;
 	}
 
 	public class ContentResolver : Java.Lang.Object { }
-
-	[Flags]
-	public enum ActivityFlags { NewTask = 0x10000000 }
 
 	public class Intent : Java.Lang.Object
 	{
@@ -39,9 +34,6 @@ namespace Android.Content
 
 		public string Action { get; set; }
 		public Net.Uri Data { get; set; }
-		public ActivityFlags Flags { get; private set; }
-
-		public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
 		public Intent PutExtra(string name, string value) { _extras[name] = value; return this; }
 		public string GetStringExtra(string name) => _extras.TryGetValue(name, out var v) ? v : null;
 	}

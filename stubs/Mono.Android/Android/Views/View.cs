@@ -12,7 +12,6 @@ namespace Android.Views
 	public class View : Java.Lang.Object
 	{
 		public int Id { get; set; }
-		public string Class { get; set; }
 		public StatusBarVisibility SystemUiVisibility { get; set; }
 
 		public virtual View FindViewById(int id) => Id == id ? this : null;
@@ -47,7 +46,6 @@ namespace Android.Views
 		View Build(XElement element)
 		{
 			var view = element.HasElements || element.Name.LocalName.EndsWith("Layout") ? new ViewGroup() : new View();
-			view.Class = element.Name.LocalName;
 			var id = (string)element.Attribute(AndroidNs + "id");
 			if (id != null)
 				view.Id = (int)ResourceName("Id", f => f.Name == id.Substring(id.IndexOf('/') + 1)).GetValue(null);
@@ -88,7 +86,7 @@ namespace Android.Views
 	}
 
 	[Flags]
-	public enum WindowManagerFlags { Fullscreen = 0x400, LayoutNoLimits = 0x200 }
+	public enum WindowManagerFlags { Fullscreen = 0x400 }
 
 	[Flags]
 	public enum SystemUiFlags { Visible = 0, HideNavigation = 2, Fullscreen = 4, ImmersiveSticky = 0x1000 }
