@@ -30,7 +30,7 @@ public class ConfigurationTests : PhoneTest
 		Do("toggle", "Only show when there are notifications", 1);
 		Do("toggle", "Wake On Lift", 1);
 		Do("toggle", "Only show when there are notifications", 1);
-		Assert.EndsWith("Switch off (disabled)", Line("Wake On Lift", 1));
+		Assert.EndsWith("Switch off opacity 0.5 (disabled)", Line("Wake On Lift", 1));
 		Assert.Equal("False", Saved("WakeOnLift"));
 	}
 

@@ -28,13 +28,17 @@ public class NotificationLightTests : PhoneTest
 	}
 
 	[Fact]
-	public void TappingTheAnimationItselfChoosesItsStyle()
+	public void TappingTheAnimationOrTheNameChoosesItsStyle()
 	{
 		StartGranted();
 		Tap("Customize Notification Light");
 		Tap("notification_circle_rings.json");
 		Assert.Equal("NotificationLightStyles/notification_circle_rings.json", Saved("NotificationLightStyle"));
 		Assert.EndsWith("Frame (tap)", Line("circle_default.json", -1));
+
+		Tap("\"circle waves\"");
+		Assert.Equal("NotificationLightStyles/notification_circle_waves.json", Saved("NotificationLightStyle"));
+		Assert.EndsWith("Frame border #FF0094CC (tap)", Line("circle_waves.json", -1));
 	}
 
 	[Fact]
@@ -45,6 +49,7 @@ public class NotificationLightTests : PhoneTest
 		var screen = Tap("Set");
 		Assert.Contains("navigation bar hidden", screen);
 		Assert.Contains("[1] Animation notification_circle_default.json (loaded) at 10,5 size 35x35", screen);
+		Assert.EndsWith("(0 to 376)", Line("Horizontal Position", 1));
 		Do("set", "Horizontal Position", 1, "100");
 		Do("set", "Vertical Position", 1, "80");
 		screen = Do("set", "Size", 1, "60");

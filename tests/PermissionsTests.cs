@@ -16,7 +16,7 @@ public class PermissionsTests : PhoneTest
 	{
 		Start();
 		var screen = Do("tap", "Draw Over Other Apps", 2);
-		Assert.Contains("System screen: android.settings.action.MANAGE_OVERLAY_PERMISSION package:com.xfnotifications.aod", screen);
+		Assert.Contains("System screen: android.settings.action.MANAGE_OVERLAY_PERMISSION lists com.xfnotifications.aod", screen);
 		Phone.Do("deny");
 		Phone.Do("back");
 		Assert.EndsWith("Switch off (disabled)", Line("Draw Over Other Apps", 1));

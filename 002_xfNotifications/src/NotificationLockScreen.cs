@@ -12,15 +12,40 @@ namespace xfNotifications
     /// </summary>
     public class NotificationLockScreen : ContentPage
     {
+        readonly Label _digitalClock;
+        readonly BoxView _hourHand;
+        readonly BoxView _minuteHand;
+        bool _isShown;
+
         public NotificationLockScreen()
         {
             BackgroundColor = Color.Black;
             var layout = new AbsoluteLayout();
+            // The brightness applies only to the components checked for it on the configuration page.
+            var dimScreenTo = Preferences.Get("DimScreenTo", .30f);
 
             if (Preferences.Get("IsClockEnabled", true))
             {
-                var clock = new Label { Text = DateTime.Now.ToString("t"), FontSize = 48, TextColor = Color.FromHex(Preferences.Get("TextColor", Color.WhiteSmoke.ToHex())) };
-                layout.Children.Add(clock, new Rectangle(0.5, 0.3, -1, -1), AbsoluteLayoutFlags.PositionProportional);
+                var textColor = Color.FromHex(Preferences.Get("TextColor", Color.WhiteSmoke.ToHex()));
+                View clock;
+                if (Preferences.Get("IsClockAnalog", false))
+                {
+                    // A round face with the hands turning about its centre, the bottom of each hand.
+                    var face = new AbsoluteLayout();
+                    face.Children.Add(new Frame { BorderColor = textColor, BackgroundColor = Color.Transparent, CornerRadius = 100, HasShadow = false, Padding = 0, WidthRequest = 200, HeightRequest = 200 }, Point.Zero);
+                    face.Children.Add(_hourHand = new BoxView { Color = textColor, WidthRequest = 6, HeightRequest = 55, AnchorY = 1 }, new Point(97, 45));
+                    face.Children.Add(_minuteHand = new BoxView { Color = textColor, WidthRequest = 4, HeightRequest = 80, AnchorY = 1 }, new Point(98, 20));
+                    clock = face;
+                }
+                else
+                    clock = _digitalClock = new Label { FontSize = 48, TextColor = textColor };
+                clock.Opacity = Preferences.Get("DimClock", true) ? dimScreenTo : 1;
+                ShowTime();
+
+                // Proportional positions keep the whole clock on the screen, a random one too.
+                var random = new Random();
+                var position = Preferences.Get("RandomPosition", false) ? new Point(random.NextDouble(), random.NextDouble()) : new Point(0.5, 0.3);
+                layout.Children.Add(clock, new Rectangle(position, new Size(-1, -1)), AbsoluteLayoutFlags.PositionProportional);
             }
 
             // The light is placed as on the position and size page: the vertical slider value less 50.
@@ -35,7 +60,8 @@ namespace xfNotifications
                     WidthRequest = size,
                     HeightRequest = size,
                     TranslationX = Preferences.Get("HorizontalPosition", 10),
-                    TranslationY = Preferences.Get("SliderVerticalValue", 55) - 50
+                    TranslationY = Preferences.Get("SliderVerticalValue", 55) - 50,
+                    Opacity = Preferences.Get("DimNotificationLight", false) ? dimScreenTo : 1
                 });
             }
 
@@ -52,6 +78,40 @@ namespace xfNotifications
             }
 
             Content = layout;
+        }
+
+        /// <summary>
+        /// The digital time, in the 24-hour form if chosen, or the hands' angles; the minute hand
+        /// moves on with the seconds as on a real face.
+        /// </summary>
+        void ShowTime()
+        {
+            var now = DateTime.Now;
+            if (_digitalClock != null)
+                _digitalClock.Text = now.ToString(Preferences.Get("IsClock24Hour", false) ? "HH:mm" : "h:mm tt");
+            if (_hourHand != null)
+            {
+                _hourHand.Rotation = now.Hour % 12 * 30 + now.Minute / 2.0;
+                _minuteHand.Rotation = now.Minute * 6 + now.Second / 10.0;
+            }
+        }
+
+        // The time is kept current while the lock screen is shown.
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            _isShown = true;
+            Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+            {
+                ShowTime();
+                return _isShown;
+            });
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            _isShown = false;
         }
     }
 }

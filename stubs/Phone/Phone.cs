@@ -26,10 +26,11 @@ public class Phone
 	readonly TextWriter _out;
 	readonly List<Element> _elements = new List<Element>();
 	string _status;
+	bool _screenOff;
 
 	public Phone(TextWriter output) { _out = output; }
 
-	public Activity Activity { get; private set; }
+	public Activity Activity => SystemServer.Foreground;
 
 	/// <summary>The screen as last shown.</summary>
 	public string Screen { get; private set; }
@@ -64,24 +65,27 @@ public class Phone
 		SynchronizationContext.SetSynchronizationContext(new MainThread());
 		SensorManager.Default = new SensorManager();
 		PopupNavigation.Instance = new PopupNavigation();
-		var activities = Assembly.Load("xfNotifications.Android").GetTypes().Where(t => t.GetCustomAttribute<ActivityAttribute>() != null);
+		MainLoop.Reset();
+		var app = Assembly.Load("xfNotifications.Android");
+		SystemServer.Boot(app);
+		_screenOff = false;
+		var activities = app.GetTypes().Where(t => t.GetCustomAttribute<ActivityAttribute>() != null);
 		var type = activities.Single(t => activityName == null ? t.GetCustomAttribute<ActivityAttribute>().MainLauncher : t.Name == activityName);
-		var intent = new Intent();
+		var intent = new Intent(Android.App.Application.Context, type);
 		foreach (var extra in extras.Select(e => e.Split(new[] { '=' }, 2)))
 			intent.PutExtra(extra[0], extra[1]);
 		_out.WriteLine("* start " + type.Name + string.Concat(extras.Select(e => " " + e)));
-		Activity = (Activity)Activator.CreateInstance(type);
-		Activity.Intent = intent;
-		Activity.PerformCreate(null);
+		SystemServer.Launch(intent);
 		return Show();
 	}
 
-	/// <summary>One touch or key: tap N, toggle N, set N VALUE, check N, drag N DX DY, back, lift, allow, deny.</summary>
+	/// <summary>One touch or key: tap N, toggle N, set N VALUE, check N, drag N DX DY, back, lift, allow, deny, lock, wait SECONDS.</summary>
 	public string Do(string command)
 	{
 		var words = command.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-		var element = words.Length > 1 && int.TryParse(words[1], out var n) && n >= 1 && n <= _elements.Count ? _elements[n - 1] : null;
-		if (element == null && new[] { "tap", "toggle", "check", "set", "drag" }.Contains(words.FirstOrDefault()))
+		var touchesElement = new[] { "tap", "toggle", "check", "set", "drag" }.Contains(words.FirstOrDefault());
+		var element = touchesElement && words.Length > 1 && int.TryParse(words[1], out var n) && n >= 1 && n <= _elements.Count ? _elements[n - 1] : null;
+		if (element == null && touchesElement)
 			_out.WriteLine("* no element " + words.ElementAtOrDefault(1) + " on the screen");
 		else if (element is VisualElement v && !IsEnabled(v))
 			_out.WriteLine("* [" + words[1] + "] is disabled");
@@ -96,6 +100,8 @@ public class Phone
 				case "back": if (Settings.ScreenShown != null) Settings.Close(); else Activity.OnBackPressed(); break;
 				case "lift": _out.WriteLine("* significant motion: " + SensorManager.Default.Trigger(SensorType.SignificantMotion) + " listener(s)"); break;
 				case "allow": case "deny": if (Settings.ScreenShown != null) Settings.Answer(words[0] == "allow"); break;
+				case "lock": Lock(); break;
+				case "wait": MainLoop.Pass(TimeSpan.FromSeconds(double.Parse(words[1], CultureInfo.InvariantCulture))); break;
 				default: _out.WriteLine("* unknown input: " + command); break;
 			}
 		return Show();
@@ -104,6 +110,17 @@ public class Phone
 	/// <summary>The number of the first line of the screen that holds TEXT.</summary>
 	public int Find(string text) =>
 		Screen.Split('\n').Where(l => l.Contains(text) && l.StartsWith("[")).Select(l => int.Parse(l.Substring(1, l.IndexOf(']') - 1))).First();
+
+	/// <summary>The screen turns off: the activity on it pauses and the screen-off broadcast goes out; an activity
+	/// that the app starts from there shows in place of the one before.</summary>
+	void Lock()
+	{
+		var before = Activity;
+		if (before.IsResumed)
+			before.PerformPause();
+		_out.WriteLine("* screen off: " + SystemServer.Broadcast(new Intent(Intent.ActionScreenOff)) + " receiver(s)");
+		_screenOff = Activity == before;
+	}
 
 	void Tap(Element element)
 	{
@@ -152,7 +169,7 @@ public class Phone
 			+ " | full screen " + ((window.Flags & WindowManagerFlags.Fullscreen) != 0 ? "on" : "off")
 			+ " | navigation bar " + (((SystemUiFlags)window.DecorView.SystemUiVisibility & SystemUiFlags.HideNavigation) != 0 ? "hidden" : "shown");
 		if (Settings.ScreenShown != null)
-			status += "\nSystem screen: " + Settings.ScreenShown.Action + " " + Settings.ScreenShown.Data + " (allow / deny / back)";
+			status += "\nSystem screen: " + Settings.ScreenShown.Action + " lists " + (Settings.ScreenEntry ?? "nothing of the app") + " (allow / deny / back)";
 		if (Activity.IsFinishing)
 			status += "\n" + Activity.GetType().Name + " finished: the home screen shows";
 		if (status != _status)
@@ -167,10 +184,10 @@ public class Phone
 		_elements.Clear();
 		var screen = new StringBuilder(_status + "\n");
 		var page = (Activity as FormsAppCompatActivity)?.CurrentPage ?? Pages(Activity.ContentView).FirstOrDefault();
-		if (Activity.IsFinishing || Settings.ScreenShown != null)
+		if (Activity.IsFinishing || Settings.ScreenShown != null || _screenOff)
 			page = null;
 		if (page == null)
-			screen.AppendLine("(" + (Activity.IsFinishing || Settings.ScreenShown != null ? "not shown" : "empty screen") + ")");
+			screen.AppendLine("(" + (_screenOff ? "screen off" : Activity.IsFinishing || Settings.ScreenShown != null ? "not shown" : "empty screen") + ")");
 		// Only the top layer takes touches: the layers under a popup are shown without numbers.
 		var layers = page == null ? new Page[0] : new[] { page }.Concat(PopupNavigation.Instance.PopupStack).ToArray();
 		foreach (var shown in layers)
@@ -205,6 +222,9 @@ public class Phone
 		var line = Describe(element);
 		if (line != null && numbered)
 			_elements.Add(element);
+		var opacity = element is VisualElement shown ? Opacity(shown) : 1;
+		if (line != null && opacity != 1)
+			line += " opacity " + opacity.ToString("0.##", CultureInfo.InvariantCulture);
 		if (line != null)
 			screen.AppendLine((numbered ? "[" + _elements.Count + "] " : "    ") + line + (IsEnabled((VisualElement)element) ? "" : " (disabled)"));
 		foreach (var child in ((IElementController)element).LogicalChildren)
@@ -215,19 +235,27 @@ public class Phone
 	{
 		switch (e)
 		{
-			case Label l: return "Label \"" + (l.FormattedText?.ToString() ?? l.Text)?.Replace("\n", " ") + "\"" + (l.TextColor.IsDefault ? "" : " " + l.TextColor.ToHex());
+			case Label l: return "Label \"" + (l.FormattedText?.ToString() ?? l.Text)?.Replace("\n", " ") + "\"" + (l.TextColor.IsDefault ? "" : " " + l.TextColor.ToHex()) + Placed(l);
 			case Button b: return "Button \"" + b.Text + "\"";
 			case Switch s: return "Switch " + (s.IsToggled ? "on" : "off");
 			case CheckBox c: return "CheckBox " + (c.IsChecked ? "checked" : "unchecked");
 			case Slider s: return "Slider " + s.Value.ToString("0.##") + " (" + s.Minimum + " to " + s.Maximum + ")";
 			case Stepper s: return "Stepper " + s.Value + " (" + s.Minimum + " to " + s.Maximum + ")";
-			case BoxView b when b.HeightRequest > 2: return "BoxView " + (b.Color.IsDefault ? b.BackgroundColor : b.Color).ToHex();
+			case BoxView b when b.HeightRequest > 2: return "BoxView " + (b.Color.IsDefault ? b.BackgroundColor : b.Color).ToHex()
+				+ (b.Rotation != 0 ? " rotated " + b.Rotation.ToString("0.#", CultureInfo.InvariantCulture) + "°" : "") + Placed(b);
+			case Frame frame when !frame.BorderColor.IsDefault && frame.GestureRecognizers.Count == 0: return "Frame border " + frame.BorderColor.ToHex() + Placed(frame);
 			case AnimationView a: return "Animation " + Path.GetFileName(a.Animation) + (a.AnimationJson != null ? " (loaded)" : "") + Where(a);
 			case SvgCachedImage i: return "Image " + (i.Source as UriImageSource)?.Uri.OriginalString + (i.Svg != null ? " (loaded)" : "") + Where(i);
 			case View v when v.GestureRecognizers.Count > 0: return v.GetType().Name + (v is Frame f && !f.BorderColor.IsDefault ? " border " + f.BorderColor.ToHex() : "") + " (tap)";
 			default: return null;
 		}
 	}
+
+	/// <summary>Where a view that the app put at a place of its own (in an AbsoluteLayout) is.</summary>
+	static string Placed(View v) => v.Parent is AbsoluteLayout ? Where(v) : "";
+
+	/// <summary>How opaque an element shows: its own opacity times its containers'.</summary>
+	static double Opacity(VisualElement e) => e.Opacity * (e.Parent is VisualElement parent ? Opacity(parent) : 1);
 
 	static string Where(View v)
 	{

@@ -2,6 +2,7 @@
 // FormsAppCompatActivity hosts the app's pages, and a page becomes a fragment. Nothing is drawn: the phone stand-in
 // lays the pages out and shows them as text.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -61,7 +62,7 @@ namespace Xamarin.Forms.Platform.Android
 		public IIsolatedStorageFile GetUserStoreForApplication() => new AppStorage();
 		public void OpenUriAction(Uri uri) { }
 		public void QuitApplication() { }
-		public void StartTimer(TimeSpan interval, Func<bool> callback) { }
+		public void StartTimer(TimeSpan interval, Func<bool> callback) => MainLoop.Timers.Add((DateTime.UtcNow + interval, interval, callback));
 
 		public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) =>
 			size == NamedSize.Micro ? 10 : size == NamedSize.Small ? 14 : size == NamedSize.Medium ? 17 : size == NamedSize.Large ? 22 : 14;
@@ -101,6 +102,32 @@ namespace Xamarin.Forms.Platform.Android
 			protected override void EnableTimer() { }
 			protected override void DisableTimer() { }
 		}
+	}
+
+	/// <summary>The timers that the app started, run on the phone's main thread as the phone lets time pass.</summary>
+	public static class MainLoop
+	{
+		internal static readonly List<(DateTime Due, TimeSpan Interval, Func<bool> Callback)> Timers = new List<(DateTime, TimeSpan, Func<bool>)>();
+
+		/// <summary>A new phone runs none of the timers of the one before.</summary>
+		public static void Reset() => Timers.Clear();
+
+		/// <summary>Lets TIME pass: each timer runs when it is due, and again after its interval while it returns true.</summary>
+		public static void Pass(TimeSpan time)
+		{
+			var end = DateTime.UtcNow + time;
+			while (Timers.Count > 0 && Timers.Min(t => t.Due) <= end)
+			{
+				var timer = Timers.OrderBy(t => t.Due).First();
+				Thread.Sleep(Max(timer.Due - DateTime.UtcNow));
+				Timers.Remove(timer);
+				if (timer.Callback())
+					Timers.Add((timer.Due + timer.Interval, timer.Interval, timer.Callback));
+			}
+			Thread.Sleep(Max(end - DateTime.UtcNow));
+		}
+
+		static TimeSpan Max(TimeSpan wait) => wait > TimeSpan.Zero ? wait : TimeSpan.Zero;
 	}
 
 	public class FormsAppCompatActivity : global::Android.App.Activity

@@ -109,9 +109,6 @@ namespace xfNotifications.ViewModels
 
 		public PositionAndSizeViewModel(AnimationView animationView)
         {
-			// Horizontal range is page width minus the animation width so the light stays on
-			// screen, e.g. 400 - 35 gives 365.
-			SliderMax = (int)Application.Current.MainPage.Width - (int)animationView.WidthRequest;
 			// Vertical slider tops out at a quarter of the page height, e.g. 800 gives 200.
 			SliderMaxVertical = (int)Application.Current.MainPage.Height / 4;
 
@@ -121,6 +118,9 @@ namespace xfNotifications.ViewModels
 			// Setting the slider value also sets VerticalPosition through its setter.
 			SliderVerticalValue = Preferences.Get("SliderVerticalValue", 55);
 			NotificationLightSize = Preferences.Get("NotificationLightSize", 35);
+			// Horizontal range is page width minus the light's size so the light stays on
+			// screen, e.g. 400 - 35 gives 365.
+			SliderMax = (int)Application.Current.MainPage.Width - NotificationLightSize;
 			StyleFilename = Preferences.Get("NotificationLightStyle", "NotificationLightStyles/notification_circle_default.json");
 		}
 

@@ -37,7 +37,8 @@ namespace Android.App
 		public void Finish() { if (IsResumed) PerformPause(); IsFinishing = true; }
 		public void FinishAndRemoveTask() => Finish();
 
-		public void StartActivity(Intent intent)
+		/// <summary>An activity opens the system screens that the app asks for.</summary>
+		public override void StartActivity(Intent intent)
 		{
 			PerformPause();
 			Provider.Settings.Open(intent, this);

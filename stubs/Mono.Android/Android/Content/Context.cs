@@ -18,6 +18,20 @@ namespace Android.Content
 		public ContentResolver ContentResolver { get; } = new ContentResolver();
 		public Res.Resources Resources { get; } = new Res.Resources();
 
+		/// <summary>Starts an activity from outside of one (a service or a receiver): only in a new task, as Android asks.</summary>
+		public virtual void StartActivity(Intent intent)
+		{
+			if ((intent.Flags & ActivityFlags.NewTask) == 0)
+				throw new Util.AndroidRuntimeException("Calling startActivity() from outside of an Activity context requires the FLAG_ACTIVITY_NEW_TASK flag.");
+			App.SystemServer.Launch(intent);
+		}
+
+		public Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter)
+		{
+			App.SystemServer.Register(this, receiver, filter);
+			return null;
+		}
+
 		public Java.Lang.Object GetSystemService(string name) =>
 			name == PowerService ? new OS.PowerManager() : name == SensorService ? (Java.Lang.Object)Hardware.SensorManager.Default : null;
 	}
@@ -28,15 +42,32 @@ namespace Android.Content
 	{
 		readonly Dictionary<string, string> _extras = new Dictionary<string, string>();
 
+		public const string ActionScreenOff = "android.intent.action.SCREEN_OFF";
+
 		public Intent() { }
+		public Intent(Context packageContext, Type type) { Component = type; }
 		public Intent(string action) { Action = action; }
 		public Intent(string action, Net.Uri uri) { Action = action; Data = uri; }
 
 		public string Action { get; set; }
 		public Net.Uri Data { get; set; }
+		public Type Component { get; }
+		public ActivityFlags Flags { get; private set; }
+		public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
 		public Intent PutExtra(string name, string value) { _extras[name] = value; return this; }
 		public string GetStringExtra(string name) => _extras.TryGetValue(name, out var v) ? v : null;
 	}
+}
+
+namespace Android.Util
+{
+	public class AndroidRuntimeException : Exception { public AndroidRuntimeException(string message) : base(message) { } }
+}
+
+namespace Android.Content
+{
+	[Flags]
+	public enum ActivityFlags { NewTask = 0x10000000 }
 }
 
 namespace Android.Content.PM

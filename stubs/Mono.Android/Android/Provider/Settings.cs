@@ -16,13 +16,14 @@ namespace Android.Provider
 		public const string ActionAccessibilitySettings = "android.settings.ACCESSIBILITY_SETTINGS";
 		public const string ActionNotificationListenerSettings = "android.settings.ACTION_NOTIFICATION_LISTENER_SETTINGS";
 
-		// The setting that each system screen grants: its key, and the value it adds for the app.
-		static readonly Dictionary<string, (string Key, Func<string, string> Value)> Screens = new Dictionary<string, (string, Func<string, string>)>
+		// The setting that each system screen grants, and what it lists: the app's package, or the app's service that
+		// the system binds for an action, declared with the permission that the system asks of it.
+		static readonly Dictionary<string, (string Key, string Service, string Permission)> Screens = new Dictionary<string, (string, string, string)>
 		{
-			[ActionManageOverlayPermission] = ("overlay_packages", p => p),
-			[ActionRequestIgnoreBatteryOptimizations] = ("battery_optimization_whitelist", p => p),
-			[ActionAccessibilitySettings] = (Secure.EnabledAccessibilityServices, p => p + "/.AccessibilityService"),
-			[ActionNotificationListenerSettings] = ("enabled_notification_listeners", p => p + "/.NotificationListener"),
+			[ActionManageOverlayPermission] = ("overlay_packages", null, null),
+			[ActionRequestIgnoreBatteryOptimizations] = ("battery_optimization_whitelist", null, null),
+			[ActionAccessibilitySettings] = (Secure.EnabledAccessibilityServices, SystemServer.AccessibilityInterface, SystemServer.BindAccessibilityService),
+			[ActionNotificationListenerSettings] = ("enabled_notification_listeners", "android.service.notification.NotificationListenerService", "android.permission.BIND_NOTIFICATION_LISTENER_SERVICE"),
 		};
 
 		static Activity _opener;
@@ -57,15 +58,29 @@ namespace Android.Provider
 			_opener = opener;
 		}
 
-		/// <summary>The user's answer on the system screen shown: allow adds the app to the setting, deny takes it out.</summary>
+		/// <summary>What the system screen shown lists of the app: its package or its service's component, else null.</summary>
+		public static string ScreenEntry
+		{
+			get
+			{
+				var (_, service, permission) = Screens[ScreenShown.Action];
+				return service == null ? Application.Context.PackageName : SystemServer.Declared(service, permission).Select(SystemServer.ComponentName).FirstOrDefault();
+			}
+		}
+
+		/// <summary>The user's answer on the system screen shown: allow adds the app's entry to the setting, deny takes it out;
+		/// an accessibility service is connected or dropped as it is.</summary>
 		public static void Answer(bool allow)
 		{
-			var (key, value) = Screens[ScreenShown.Action];
-			var entry = value(Application.Context.PackageName);
+			var key = Screens[ScreenShown.Action].Key;
+			var entry = ScreenEntry;
+			if (entry == null)
+				return;
 			var entries = (Get(key) ?? "").Split(new[] { ':' }, StringSplitOptions.RemoveEmptyEntries).Where(e => e != entry).ToList();
 			if (allow)
 				entries.Add(entry);
 			Put(key, string.Join(":", entries));
+			SystemServer.ConnectServices();
 		}
 
 		/// <summary>Back on the system screen: it closes and the app that opened it comes to the front again.</summary>
