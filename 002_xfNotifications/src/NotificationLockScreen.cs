@@ -13,6 +13,7 @@ namespace xfNotifications
     public class NotificationLockScreen : ContentPage
     {
         readonly Label _digitalClock;
+        readonly string _timeFormat = Preferences.Get("IsClock24Hour", false) ? "HH:mm" : "h:mm tt";
         readonly BoxView _hourHand;
         readonly BoxView _minuteHand;
         bool _isShown;
@@ -88,7 +89,7 @@ namespace xfNotifications
         {
             var now = DateTime.Now;
             if (_digitalClock != null)
-                _digitalClock.Text = now.ToString(Preferences.Get("IsClock24Hour", false) ? "HH:mm" : "h:mm tt");
+                _digitalClock.Text = now.ToString(_timeFormat);
             if (_hourHand != null)
             {
                 _hourHand.Rotation = now.Hour % 12 * 30 + now.Minute / 2.0;

@@ -220,13 +220,15 @@ public class Phone
 		if (element is VisualElement visual && !visual.IsVisible)
 			return;
 		var line = Describe(element);
-		if (line != null && numbered)
-			_elements.Add(element);
-		var opacity = element is VisualElement shown ? Opacity(shown) : 1;
-		if (line != null && opacity != 1)
-			line += " opacity " + opacity.ToString("0.##", CultureInfo.InvariantCulture);
 		if (line != null)
+		{
+			if (numbered)
+				_elements.Add(element);
+			var opacity = Opacity((VisualElement)element);
+			if (opacity != 1)
+				line += " opacity " + opacity.ToString("0.##", CultureInfo.InvariantCulture);
 			screen.AppendLine((numbered ? "[" + _elements.Count + "] " : "    ") + line + (IsEnabled((VisualElement)element) ? "" : " (disabled)"));
+		}
 		foreach (var child in ((IElementController)element).LogicalChildren)
 			Write(child, screen, numbered);
 	}

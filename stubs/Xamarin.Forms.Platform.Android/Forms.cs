@@ -116,9 +116,11 @@ namespace Xamarin.Forms.Platform.Android
 		public static void Pass(TimeSpan time)
 		{
 			var end = DateTime.UtcNow + time;
-			while (Timers.Count > 0 && Timers.Min(t => t.Due) <= end)
+			while (Timers.Count > 0)
 			{
 				var timer = Timers.OrderBy(t => t.Due).First();
+				if (timer.Due > end)
+					break;
 				Thread.Sleep(Max(timer.Due - DateTime.UtcNow));
 				Timers.Remove(timer);
 				if (timer.Callback())
