@@ -141,4 +141,44 @@ public class LockScreenTests : PhoneTest
 		Start();
 		Assert.Contains("== NotificationLockScreen ==", Phone.Do("lock"));
 	}
+	[Fact]
+	public void TheLockScreenListsTheNotificationsKeptCurrentAndDimmedAsChecked()
+	{
+		StartGranted();
+		Preferences.Set("TextColor", "#FF00FF00");
+		Preferences.Set("DimScreenTo", .4f);
+		Preferences.Set("DimNotifications", true);
+		Phone.Do("notify Mail from Ann");
+		Phone.Do("lock");
+		Assert.EndsWith("opacity 0.4", Line("Label \"Mail from Ann\" #FF00FF00"));
+		Assert.Contains("Label \"Missed call\"", Phone.Do("notify Missed call"));
+		var screen = Phone.Do("dismiss Mail from Ann");
+		Assert.DoesNotContain("Mail from Ann", screen);
+		Assert.Contains("Missed call", screen);
+
+		Preferences.Set("DimNotifications", false);
+		Start();
+		Phone.Do("notify Build passed");
+		Phone.Do("lock");
+		Assert.DoesNotContain("opacity", Line("Build passed"));
+	}
+
+	[Fact]
+	public void WithNoNotificationsTheContentHidesAfterTheSetSecondsOnlyWhenChosen()
+	{
+		StartGranted();
+		Preferences.Set("HideWhenNoNotifications", true);
+		Preferences.Set("HideAodAfter", 1);
+		Preferences.Set("WakeOnLift", true);
+		Assert.Contains("Label", Phone.Do("lock"));
+		Assert.DoesNotContain("Label", Phone.Do("wait 2"));
+		Assert.Contains("Label \"Ping\"", Phone.Do("notify Ping"));
+		Assert.Contains("Label", Phone.Do("dismiss Ping"));
+		Assert.DoesNotContain("Label", Phone.Do("wait 2"));
+		Assert.Contains("MainActivity finished", Phone.Do("lift"));
+
+		Preferences.Set("HideWhenNoNotifications", false);
+		Preferences.Set("HideAodAfter", 0);
+		Assert.Contains("Label", Start("MainActivity", "location=notifications"));
+	}
 }

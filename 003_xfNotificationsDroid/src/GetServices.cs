@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Threading.Tasks;
 using Android.Content;
 using Android.OS;
@@ -8,7 +9,8 @@ using xfNotifications.Interfaces;
 [assembly: Xamarin.Forms.Dependency(typeof(xfNotifications.Droid.GetServices))]
 namespace xfNotifications.Droid {
     /// <summary>
-    /// Reads the four permissions from Android's settings and opens the system screens that grant them.
+    /// Reads the four permissions from Android's settings and opens the system screens that grant them;
+    /// reads the active notifications' titles.
     /// </summary>
     public class GetServices : IGetServices {
         static Context Context => Android.App.Application.Context;
@@ -27,6 +29,10 @@ namespace xfNotifications.Droid {
 
         public bool GetIsAccessibilityServiceEnabled() {
             return (Settings.Secure.GetString(Context.ContentResolver, Settings.Secure.EnabledAccessibilityServices) ?? "").Contains(Context.PackageName);
+        }
+
+        public string[] GetNotificationTitles() {
+            return xfNNotificationListener.Instance?.GetActiveNotifications()?.Select(n => n.Notification.Extras.GetCharSequence(Android.App.Notification.ExtraTitle)).ToArray() ?? new string[0];
         }
 
         public void RequestReadNotificationsPermission() {

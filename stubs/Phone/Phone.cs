@@ -79,7 +79,8 @@ public class Phone
 		return Show();
 	}
 
-	/// <summary>One touch or key: tap N, toggle N, set N VALUE, check N, drag N DX DY, back, lift, allow, deny, lock, wait SECONDS.</summary>
+	/// <summary>One touch or key: tap N, toggle N, set N VALUE, check N, drag N DX DY, back, lift, allow, deny, lock, wait SECONDS,
+	/// notify TITLE, dismiss TITLE.</summary>
 	public string Do(string command)
 	{
 		var words = command.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
@@ -102,6 +103,10 @@ public class Phone
 				case "allow": case "deny": if (Settings.ScreenShown != null) Settings.Answer(words[0] == "allow"); break;
 				case "lock": Lock(); break;
 				case "wait": MainLoop.Pass(TimeSpan.FromSeconds(double.Parse(words[1], CultureInfo.InvariantCulture))); break;
+				case "notify": case "dismiss":
+					var heard = SystemServer.Notify(string.Join(" ", words.Skip(1)), words[0] == "notify");
+					_out.WriteLine("* notification " + (words[0] == "notify" ? "posted" : "removed") + ": " + heard + " listener(s)");
+					break;
 				default: _out.WriteLine("* unknown input: " + command); break;
 			}
 		return Show();
@@ -253,8 +258,10 @@ public class Phone
 		}
 	}
 
-	/// <summary>Where a view that the app put at a place of its own (in an AbsoluteLayout) is.</summary>
-	static string Placed(View v) => v.Parent is AbsoluteLayout ? Where(v) : "";
+	/// <summary>Where a view that the app put at a place of its own (in an AbsoluteLayout, or stacked in a layout there) is.</summary>
+	static string Placed(View v) => IsPlaced(v) ? Where(v) : "";
+
+	static bool IsPlaced(Element e) => e.Parent is AbsoluteLayout || e.Parent is StackLayout && IsPlaced(e.Parent);
 
 	/// <summary>How opaque an element shows: its own opacity times its containers'.</summary>
 	static double Opacity(VisualElement e) => e.Opacity * (e.Parent is VisualElement parent ? Opacity(parent) : 1);

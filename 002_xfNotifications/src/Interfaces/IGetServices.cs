@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 namespace xfNotifications.Interfaces
 {
     /// <summary>
-    /// The platform's permission checks and settings screens, and the activity's layout.
+    /// The platform's permission checks and settings screens, the active notifications, and the activity's layout.
     /// </summary>
     public interface IGetServices
     {
@@ -11,6 +11,7 @@ namespace xfNotifications.Interfaces
         bool GetIsIgnoringBatteryOptimizations();
         bool GetCanDrawOverApps();
         bool GetIsAccessibilityServiceEnabled();
+        string[] GetNotificationTitles();
         void RequestReadNotificationsPermission();
         Task RequestBatteryOptimizationPermission();
         Task RequestCanDrawOverAppsPermission();

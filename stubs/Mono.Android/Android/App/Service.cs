@@ -1,5 +1,6 @@
-// Stand-in for Android's services and broadcasts (Mono.Android; no Android here): the services that the app declares,
-// the receivers that it registers, and the system side that starts activities, connects services and sends broadcasts.
+// Stand-in for Android's services, broadcasts and notifications (Mono.Android; no Android here): the services that the app
+// declares, the receivers that it registers, and the system side that starts activities, connects services, sends
+// broadcasts and keeps the notifications that other apps post.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,6 +8,7 @@ using System.Reflection;
 using Android.AccessibilityServices;
 using Android.Content;
 using Android.Provider;
+using Android.Service.Notification;
 
 namespace Android.App
 {
@@ -16,27 +18,35 @@ namespace Android.App
 		public string Permission { get; set; }
 	}
 
-	/// <summary>The system side of the phone: the installed app, the activity on the screen, the connected services
-	/// and the receivers that the app registered.</summary>
+	/// <summary>A service of the app that the system binds, once the user enabled it.</summary>
+	public abstract class Service : Context
+	{
+		internal abstract void Connect();
+	}
+
+	/// <summary>The system side of the phone: the installed app, the activity on the screen, the connected services,
+	/// the receivers that the app registered and the notifications posted.</summary>
 	public static class SystemServer
 	{
 		internal const string AccessibilityInterface = "android.accessibilityservice.AccessibilityService";
 		internal const string BindAccessibilityService = "android.permission.BIND_ACCESSIBILITY_SERVICE";
 
-		static readonly List<AccessibilityService> Connected = new List<AccessibilityService>();
+		static readonly List<Service> Connected = new List<Service>();
+		static readonly List<StatusBarNotification> Posted = new List<StatusBarNotification>();
 		static readonly List<(Context Context, BroadcastReceiver Receiver, IntentFilter Filter)> Receivers = new List<(Context, BroadcastReceiver, IntentFilter)>();
 		static Assembly _app;
 
 		/// <summary>The activity on the screen.</summary>
 		public static Activity Foreground { get; private set; }
 
-		/// <summary>The phone starts with APP installed, and connects its accessibility service if it is enabled.</summary>
+		/// <summary>The phone starts with APP installed and no notifications, and connects its services that are enabled.</summary>
 		public static void Boot(Assembly app)
 		{
 			_app = app;
 			Foreground = null;
 			Connected.Clear();
 			Receivers.Clear();
+			Posted.Clear();
 			ConnectServices();
 		}
 
@@ -56,16 +66,18 @@ namespace Android.App
 			activity.PerformCreate(null);
 		}
 
-		/// <summary>Connects each enabled accessibility service of the app, and drops a disabled one with its receivers.</summary>
+		/// <summary>Connects each enabled service of the app (accessibility, notification listener), and drops a disabled
+		/// one with its receivers.</summary>
 		internal static void ConnectServices()
 		{
-			foreach (var type in Declared(AccessibilityInterface, BindAccessibilityService))
+			foreach (var (key, action, permission) in Settings.BoundServices)
+			foreach (var type in Declared(action, permission))
 			{
-				var enabled = Settings.Contains(Settings.Secure.EnabledAccessibilityServices, ComponentName(type));
+				var enabled = Settings.Contains(key, ComponentName(type));
 				var service = Connected.FirstOrDefault(s => s.GetType() == type);
 				if (enabled && service == null)
 				{
-					Connected.Add(service = (AccessibilityService)Activator.CreateInstance(type));
+					Connected.Add(service = (Service)Activator.CreateInstance(type));
 					service.Connect();
 				}
 				else if (!enabled && service != null)
@@ -85,6 +97,36 @@ namespace Android.App
 			reached.ForEach(r => r.Receiver.OnReceive(r.Context, intent));
 			return reached.Count;
 		}
+
+		/// <summary>Another app posts a notification with TITLE, or removes the one with it; each connected notification
+		/// listener hears of it. Tells how many heard.</summary>
+		public static int Notify(string title, bool post)
+		{
+			var notification = post ? new StatusBarNotification(title) : Posted.FirstOrDefault(n => n.Notification.Extras.GetCharSequence(Notification.ExtraTitle) == title);
+			if (notification == null)
+				return 0;
+			if (post)
+				Posted.Add(notification);
+			else
+				Posted.Remove(notification);
+			var listeners = Connected.OfType<NotificationListenerService>().ToList();
+			foreach (var listener in listeners)
+				if (post)
+					listener.OnNotificationPosted(notification);
+				else
+					listener.OnNotificationRemoved(notification);
+			return listeners.Count;
+		}
+
+		/// <summary>The notifications still posted, for a connected listener only.</summary>
+		internal static StatusBarNotification[] Active(Service listener) => Connected.Contains(listener) ? Posted.ToArray() : new StatusBarNotification[0];
+	}
+
+	public class Notification : Java.Lang.Object
+	{
+		public const string ExtraTitle = "android.title";
+
+		public OS.Bundle Extras { get; } = new OS.Bundle();
 	}
 }
 
@@ -111,13 +153,13 @@ namespace Android.Content
 
 namespace Android.AccessibilityServices
 {
-	public abstract class AccessibilityService : Context
+	public abstract class AccessibilityService : App.Service
 	{
 		protected virtual void OnServiceConnected() { }
 		public abstract void OnAccessibilityEvent(Views.Accessibility.AccessibilityEvent e);
 		public abstract void OnInterrupt();
 
-		internal void Connect() => OnServiceConnected();
+		internal override void Connect() => OnServiceConnected();
 	}
 }
 
@@ -128,5 +170,20 @@ namespace Android.Views.Accessibility
 
 namespace Android.Service.Notification
 {
-	public abstract class NotificationListenerService : Content.Context { }
+	public abstract class NotificationListenerService : App.Service
+	{
+		public virtual void OnListenerConnected() { }
+		public virtual void OnNotificationPosted(StatusBarNotification sbn) { }
+		public virtual void OnNotificationRemoved(StatusBarNotification sbn) { }
+		public StatusBarNotification[] GetActiveNotifications() => App.SystemServer.Active(this);
+
+		internal override void Connect() => OnListenerConnected();
+	}
+
+	public class StatusBarNotification : Java.Lang.Object
+	{
+		internal StatusBarNotification(string title) { Notification.Extras.PutString(App.Notification.ExtraTitle, title); }
+
+		public App.Notification Notification { get; } = new App.Notification();
+	}
 }

@@ -26,6 +26,9 @@ namespace Android.Provider
 			[ActionNotificationListenerSettings] = ("enabled_notification_listeners", "android.service.notification.NotificationListenerService", "android.permission.BIND_NOTIFICATION_LISTENER_SERVICE"),
 		};
 
+		/// <summary>The settings that enable a service of the app, with the action and permission that it is declared with.</summary>
+		internal static IEnumerable<(string Key, string Service, string Permission)> BoundServices => Screens.Values.Where(s => s.Service != null);
+
 		static Activity _opener;
 
 		/// <summary>The system screen on top of the app, or null.</summary>
@@ -69,7 +72,7 @@ namespace Android.Provider
 		}
 
 		/// <summary>The user's answer on the system screen shown: allow adds the app's entry to the setting, deny takes it out;
-		/// an accessibility service is connected or dropped as it is.</summary>
+		/// a service is connected or dropped as it is.</summary>
 		public static void Answer(bool allow)
 		{
 			var key = Screens[ScreenShown.Action].Key;
@@ -111,7 +114,13 @@ namespace Android.Content
 
 namespace Android.OS
 {
-	public class Bundle : Java.Lang.Object { }
+	public class Bundle : Java.Lang.Object
+	{
+		readonly Dictionary<string, string> _values = new Dictionary<string, string>();
+
+		public void PutString(string key, string value) => _values[key] = value;
+		public string GetCharSequence(string key) => _values.TryGetValue(key, out var value) ? value : null;
+	}
 
 	public class PowerManager : Java.Lang.Object
 	{
