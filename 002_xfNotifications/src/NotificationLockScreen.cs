@@ -53,7 +53,7 @@ namespace xfNotifications
 
             _notifications = new StackLayout { Opacity = Preferences.Get("DimNotifications", false) ? dimScreenTo : 1 };
             clockAndNotifications.Children.Add(_notifications);
-            // Proportional positions keep the whole clock on the screen, a random one too.
+            // Proportional positions keep the whole clock and its notifications on the screen, a random one too.
             var random = new Random();
             var position = Preferences.Get("RandomPosition", false) ? new Point(random.NextDouble(), random.NextDouble()) : new Point(0.5, 0.3);
             layout.Children.Add(clockAndNotifications, new Rectangle(position, new Size(-1, -1)), AbsoluteLayoutFlags.PositionProportional);
