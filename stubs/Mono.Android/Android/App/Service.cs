@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using Android.AccessibilityServices;
 using Android.Content;
 using Android.Provider;
 using Android.Service.Notification;
@@ -28,9 +27,6 @@ namespace Android.App
 	/// the receivers that the app registered and the notifications posted.</summary>
 	public static class SystemServer
 	{
-		internal const string AccessibilityInterface = "android.accessibilityservice.AccessibilityService";
-		internal const string BindAccessibilityService = "android.permission.BIND_ACCESSIBILITY_SERVICE";
-
 		static readonly List<Service> Connected = new List<Service>();
 		static readonly List<StatusBarNotification> Posted = new List<StatusBarNotification>();
 		static readonly List<(Context Context, BroadcastReceiver Receiver, IntentFilter Filter)> Receivers = new List<(Context, BroadcastReceiver, IntentFilter)>();

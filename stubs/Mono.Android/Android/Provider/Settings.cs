@@ -22,7 +22,7 @@ namespace Android.Provider
 		{
 			[ActionManageOverlayPermission] = ("overlay_packages", null, null),
 			[ActionRequestIgnoreBatteryOptimizations] = ("battery_optimization_whitelist", null, null),
-			[ActionAccessibilitySettings] = (Secure.EnabledAccessibilityServices, SystemServer.AccessibilityInterface, SystemServer.BindAccessibilityService),
+			[ActionAccessibilitySettings] = (Secure.EnabledAccessibilityServices, "android.accessibilityservice.AccessibilityService", "android.permission.BIND_ACCESSIBILITY_SERVICE"),
 			[ActionNotificationListenerSettings] = ("enabled_notification_listeners", "android.service.notification.NotificationListenerService", "android.permission.BIND_NOTIFICATION_LISTENER_SERVICE"),
 		};
 
