@@ -74,7 +74,7 @@ namespace Xamarin.Forms.Platform.Android
 			if (text != null)
 			{
 				double width = text.Length * fontSize * 0.55 + (view is Button ? 32 : 0);
-				int lines = 1 + text.Count(c => c == '\n') + (int)(width / Math.Max(1, widthConstraint));
+				int lines = text.Count(c => c == '\n') + Math.Max(1, (int)Math.Ceiling(width / Math.Max(1, widthConstraint)));
 				var size = new Size(Math.Min(width, widthConstraint), lines * fontSize * 1.3 + (view is Button ? 24 : 0));
 				return new SizeRequest(size);
 			}
