@@ -1,3 +1,6 @@
+using System.Reflection;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xunit;
 
 public class ConfigurationTests : PhoneTest
@@ -75,5 +78,27 @@ public class ConfigurationTests : PhoneTest
 		Assert.Contains("full screen off | navigation bar shown", screen);
 		Assert.Contains("== MainPage ==", screen);
 		Assert.Contains("(loaded) at 216,346", Tap("Align Fingerprint Image"));
+
+		// Elsewhere than on Android a pan's total counts from where the image was when the drag began.
+		Device.PlatformServices = OtherPlatform.Around(Device.PlatformServices);
+		Do("drag", "Image", 0, "10 10");
+		Assert.Equal("40", Saved("FingerprintX"));
+		Assert.Equal("-30", Saved("FingerprintY"));
+	}
+
+	/// <summary>The phone's platform services, telling the app that it runs on iOS.</summary>
+	public class OtherPlatform : DispatchProxy
+	{
+		IPlatformServices _phone;
+
+		public static IPlatformServices Around(IPlatformServices phone)
+		{
+			var services = Create<IPlatformServices, OtherPlatform>();
+			((OtherPlatform)(object)services)._phone = phone;
+			return services;
+		}
+
+		protected override object Invoke(MethodInfo method, object[] args) =>
+			method.Name == "get_RuntimePlatform" ? Device.iOS : method.Invoke(_phone, args);
 	}
 }

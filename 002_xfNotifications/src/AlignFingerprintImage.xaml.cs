@@ -49,6 +49,9 @@ namespace xfNotifications
 
         public PanGestureRecognizer PanGestureRecognizer { get; set; }
 
+        // Where the image was when the pan began.
+        double panStartX, panStartY;
+
 
 
 
@@ -59,15 +62,18 @@ namespace xfNotifications
             switch (e.StatusType)
             {
                 case GestureStatus.Started:
+                    panStartX = imgFingerprint.TranslationX;
+                    panStartY = imgFingerprint.TranslationY;
                     break;
                 case GestureStatus.Running:
                     {
                         // On Android the delta is added to the current translation, so TotalX is
                         // treated as the step since the last update; elsewhere it is added to
-                        // zero, so TotalX is treated as the offset from where the pan began. Using
+                        // where the image was when the pan began, so TotalX is treated as the
+                        // offset from there. Using
                         // one rule on both platforms would make the image jump or drift.
-                        imgFingerprint.TranslationX = (Device.RuntimePlatform == "Android" ? imgFingerprint.TranslationX : 0.0) + e.TotalX ;
-                        imgFingerprint.TranslationY = (Device.RuntimePlatform == "Android" ? imgFingerprint.TranslationY : 0.0) + e.TotalY ;
+                        imgFingerprint.TranslationX = (Device.RuntimePlatform == "Android" ? imgFingerprint.TranslationX : panStartX) + e.TotalX ;
+                        imgFingerprint.TranslationY = (Device.RuntimePlatform == "Android" ? imgFingerprint.TranslationY : panStartY) + e.TotalY ;
 
                         break;
                     }

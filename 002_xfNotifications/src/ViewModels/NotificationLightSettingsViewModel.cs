@@ -87,11 +87,11 @@ namespace xfNotifications.ViewModels
 
             // Load current user data
             var lightColor = Preferences.Get("LightColor", null) ?? "#ffffff";
-            LightColor = Color.FromHex(lightColor);
+            _lightColor = Color.FromHex(lightColor);
 
             // Charging colour defaults to red when nothing has been stored yet.
-            ChargingLightColor = Color.FromHex(Preferences.Get("ChargingLightColor", Color.Red.ToHex()));
-            IsNotificationLightEnabled = Preferences.Get("IsNotificationLightEnabled", true);
+            _chargingLightColor = Color.FromHex(Preferences.Get("ChargingLightColor", Color.Red.ToHex()));
+            _isNotificationLightEnabled = Preferences.Get("IsNotificationLightEnabled", true);
         }
 
         /// <summary>
