@@ -110,7 +110,7 @@ namespace xfNotifications
         }
     }
 
-    public class DragAndDropSample3MovingView : SvgCachedImage, IDragAndDropMovingView
+    public class DragAndDropMovingView : SvgCachedImage, IDragAndDropMovingView
     {
         public double ScreenX { get; set; }
         public double ScreenY { get; set; }
