@@ -57,8 +57,6 @@ namespace xfNotifications
 
         void PanGestureRecognizer_PanUpdated(object sender, PanUpdatedEventArgs e)
         {
-            var screenPoint = this.GetScreenCoordinates();
-
             switch (e.StatusType)
             {
                 case GestureStatus.Started:
@@ -87,10 +85,6 @@ namespace xfNotifications
                         // constructor.
                         Preferences.Set("FingerprintX", imgFingerprint.TranslationX);
                         Preferences.Set("FingerprintY", imgFingerprint.TranslationY);
-                        var xx = Math.Round(TranslationX, 1).ToString(System.Globalization.CultureInfo.InvariantCulture);
-                        var yy = Math.Round(TranslationY, 1).ToString(System.Globalization.CultureInfo.InvariantCulture);
-                        var xxx = Math.Round(screenPoint.ScreenX + (Width / 2.0), 1).ToString(System.Globalization.CultureInfo.InvariantCulture);
-                        var yyy = Math.Round(screenPoint.ScreenY + (Height / 2.0), 1).ToString(System.Globalization.CultureInfo.InvariantCulture);
                         break;
                     }
             
