@@ -8,7 +8,7 @@ namespace xfNotifications.Droid {
         /// Trigger sensors fire once and then disarm, so this runs once per request.
         /// </summary>
         public override void OnTrigger(TriggerEvent e) {
-            ((Activity)MainActivity.Instance).FinishAndRemoveTask();
+            MainActivity.Instance.FinishAndRemoveTask();
         }
     }
 }

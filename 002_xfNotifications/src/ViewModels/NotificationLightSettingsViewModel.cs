@@ -113,7 +113,7 @@ namespace xfNotifications.ViewModels
             selectedLightStyle.IsSelected = true;
             // Stores the filename, which is the key LoadNotificationStyles and
             // PositionAndSizeViewModel match on.
-            global::Xamarin.Essentials.Preferences.Set("NotificationLightStyle", selectedLightStyle.Filename);
+            Preferences.Set("NotificationLightStyle", selectedLightStyle.Filename);
         }
 
         /// <summary>
